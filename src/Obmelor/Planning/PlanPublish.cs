@@ -1,0 +1,12 @@
+namespace Obmelor.Planning
+{
+    /// <summary>
+    /// Placeholder with no members.
+    /// </summary>
+    class PlanPublish
+    {
+        public PlanPublish()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Obmelor.Sim
+{
+    /// <summary>
+    /// Placeholder with no members.
+    /// </summary>
+    class SimPlan
+    {
+        public SimPlan()
+        {
+        }
+    }
+}

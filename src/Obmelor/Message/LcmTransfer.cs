@@ -44,6 +44,7 @@ namespace Obmelor.Message
 				/// </summary>
 				public void MessageReceived (LCM.LCM.LCM lcm, string channel, LCMDataInputStream ins)
 				{
+						ins.ReadInt64 ();
 						data._decodeRecursive (ins);
 						recvCount++;
 						if (debug) {
@@ -71,7 +72,7 @@ namespace Obmelor.Message
 
 								// System.Timers raises Elapsed on pool threads, so Send may run
 								// while other code writes to data.
-								RUtimer = new System.Timers.Timer (timerPeriod);
+								RUtimer = new global::System.Timers.Timer (timerPeriod);
 								RUtimer.Elapsed += new ElapsedEventHandler (ProcessFunc);
 						        RUtimer.AutoReset = true;
 								RUtimer.Enabled = true;

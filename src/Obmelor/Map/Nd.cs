@@ -1,0 +1,10 @@
+namespace Obmelor.Map
+{
+    /// <summary>
+    /// A way's reference to one node by its id.
+    /// </summary>
+    public class Nd
+    {
+        public long refid;
+    };
+}//end_Obmelor.Map

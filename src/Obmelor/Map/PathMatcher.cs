@@ -120,7 +120,7 @@ namespace Obmelor.Map {
                     // The second pass is seeded with the first pass's winner so the best of both
                     // ranges wins.
                     from2 = testStart + pointCount;
-                    to2 = pointCount-1;
+                    to2 = pointCount;
                     curIdx = GetBestIndex(lastIndex, from, to, x, y);
                     curIdx = GetBestIndex(curIdx, from2, to2, x, y);
                 }//end_反向搜索
@@ -130,7 +130,7 @@ namespace Obmelor.Map {
                     from = 0;
                     to = testEnd - pointCount;
                     from2 = testStart;
-                    to2 = pointCount-1;
+                    to2 = pointCount;
                     curIdx = GetBestIndex(lastIndex, from, to, x, y);
                     curIdx = GetBestIndex(curIdx, from2 , to2, x, y);
                 }//end_反向搜索

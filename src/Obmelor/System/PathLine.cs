@@ -48,15 +48,15 @@ namespace Obmelor.System
                 double yaw = 0;
                 if (isLeft)
                 {
-                    yaw = p1.p_h + 90;
+                    yaw = p1.p_h - 90;
                 }
                 else
                 {
-                    yaw = p1.p_h - 90;
+                    yaw = p1.p_h + 90;
                 }
-                // The Cos and Sin calls here take a heading in degrees and treat it as radians.
-                p2.p_x = p1.p_x + Math.Cos(yaw);
-                p2.p_y = p1.p_y + Math.Sin(yaw);
+                // Headings are degrees from +Y toward +X, so x takes the sine.
+                p2.p_x = p1.p_x + Math.Sin(yaw * Math.PI / 180);
+                p2.p_y = p1.p_y + Math.Cos(yaw * Math.PI / 180);
                 line.point.Add(p2);
             }
             return line;

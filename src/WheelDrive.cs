@@ -309,12 +309,16 @@ public class WheelDrive : MonoBehaviour
                     switch (simVehicle.data.gear_level)
                     {
                         case 0://P
+                            gearType = GearType.P;
                             break;
                         case 1://R
+                            gearType = GearType.R;
                             break;
                         case 2:
+                            gearType = GearType.N;
                             break;//N
                         case 3://D
+                            gearType = GearType.D;
                             break;
                     }
 

@@ -219,7 +219,7 @@ namespace Obmelor.Control
     {
         public bool EnableLog;
 
-        protected System.Timers.Timer LogTimer;
+        protected global::System.Timers.Timer LogTimer;
 
 
         public ControllerLogger()
@@ -233,7 +233,7 @@ namespace Obmelor.Control
         {
             if (EnableLog)
             {
-                System.Text.StringBuilder message = new System.Text.StringBuilder();
+                global::System.Text.StringBuilder message = new global::System.Text.StringBuilder();
                 message.Append("\n");
                 message.Append("\n");
                 message.Append("\n");
@@ -259,8 +259,8 @@ namespace Obmelor.Control
         {
             try
             {
-                this.LogTimer = new System.Timers.Timer(1000);
-                this.LogTimer.Elapsed += new System.Timers.ElapsedEventHandler(ShowLogEvent);
+                this.LogTimer = new global::System.Timers.Timer(1000);
+                this.LogTimer.Elapsed += new global::System.Timers.ElapsedEventHandler(ShowLogEvent);
                 this.LogTimer.AutoReset = true;
                 this.LogTimer.Enabled = true;
                 this.LogTimer.Start();

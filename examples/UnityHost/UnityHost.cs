@@ -94,7 +94,7 @@ public class UnityHost
     }
 
     /// <summary>
-    /// Acceleration is motor torque / 100 - 0.2 × speed, brake torque / 100 slows toward a stop,
+    /// Acceleration is motor torque / 100 - 0.02 × speed, brake torque / 100 slows toward a stop,
     /// and the heading turns by speed × tan(front steer angle) / wheelbase.
     /// </summary>
     private void Move()
@@ -118,7 +118,7 @@ public class UnityHost
                 rear = wheel.transform.localPosition.z;
             }
         }
-        speed += (torque / 100 - 0.2 * speed) * dt;
+        speed += (torque / 100 - 0.02 * speed) * dt;
         double slow = brake / 100 * dt;
         speed = Math.Abs(speed) <= slow ? 0 : speed - Math.Sign(speed) * slow;
 

@@ -3,10 +3,8 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using obu_lcm;
-using Obmelor.Control;
 using Obmelor.Map;
 using Obmelor.Message;
-using Obmelor.System;
 using UnityEngine;
 using Xunit;
 

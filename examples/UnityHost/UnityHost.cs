@@ -101,7 +101,7 @@ public class UnityHost
     {
         double dt = Time.deltaTime;
         double torque = 0, brake = 0, steer = 0, front = 0, rear = 0;
-        foreach (WheelCollider wheel in car.GetComponent<Rigidbody>().GetComponentsInChildren<WheelCollider>())
+        foreach (WheelCollider wheel in car.transform.GetComponentsInChildren<WheelCollider>())
         {
             if (Math.Abs(wheel.motorTorque) > Math.Abs(torque))
             {

@@ -21,7 +21,6 @@ namespace Obmelor.Map
         public MapRecorder()
         {
             data = new ins_info();
-            path = new RecordingPath();
         }
 
         public void StartRecord()

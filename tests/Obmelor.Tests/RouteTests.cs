@@ -50,12 +50,18 @@ namespace Obmelor.Tests
         }
 
         [Fact]
-        public void ACarOnTheLastPointOfALongRouteIsMatchedToIt()
+        public void ACarOnTheLastPointOfALongRouteIsMatchedToItAndAPathFilledAfterNoMatchIsSearched()
         {
             MapMatcher matcher = new MapMatcher();
             matcher.FreshMap(Line(300));
             matcher.CalcMatch(0, 299);
             Assert.Equal(299, matcher.GetIndex());
+            MatchingPath path = new MatchingPath();
+            PathMatcher pathMatcher = new PathMatcher { path = path };
+            pathMatcher.CalcMatch(0, 3);
+            path.point.AddRange(Line(10).points);
+            pathMatcher.CalcMatch(0, 3);
+            Assert.Equal(3, path.index);
         }
 
         [Fact]

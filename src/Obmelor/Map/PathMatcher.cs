@@ -91,13 +91,13 @@ namespace Obmelor.Map {
         /// <param name="searchAll">是否进行全部搜素</param>
         private int GetBestIndex(double x, double y, bool searchAll = false)
         {
-            int lastIndex = path.lastPoint;//上一次匹配的索引
+            int lastIndex = path.lastPoint < 0 ? 0 : path.lastPoint;//上一次匹配的索引
             int curIdx = -1;//当前匹配的索引
 
             // 如果地图中点的数量小于预瞄区的长度，进行全部点的搜索。
             if (path.pointCount <= overSearch * 2 || searchAll)
             {
-                // A full scan still seeds with lastPoint, which must be a valid index here.
+                // A full scan seeds with lastPoint, or with point 0 after a call that found no match.
                 curIdx = GetBestIndex(lastIndex, 0, pointCount, x, y);
             }
             else

@@ -156,9 +156,7 @@ namespace Obmelor.Tests
             Assert.Equal((7L, 2L), (osm.ways[0].id, osm.ways[0].nds[1].refid));
             Relation relation = osm.relations[0];
             Assert.Equal((7, 8, "lane", 12.5f, 2, "3"), (relation.way_left, relation.way_right, relation.type, relation.speed, relation.road_level, relation.lanes));
-            osm.nodes.Clear();
-            osm.OsmRead("missing.osm");
-            Assert.Empty(osm.nodes);
+            Assert.Throws<FileNotFoundException>(() => osm.OsmRead("missing.osm"));
         }
     }
 }

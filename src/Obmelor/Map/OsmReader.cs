@@ -20,9 +20,8 @@ namespace Obmelor.Map
 
         public void OsmRead(string filename)
         {
-            // Any failure (missing file, bad XML, missing attribute, unparsable number) is
-            // swallowed, so elements already added before the failure stay in the lists and the
-            // rest of the file is lost.
+            // Any failure (missing file, bad XML, missing attribute, unparsable number) is passed
+            // on to the caller; elements already added before the failure stay in the lists.
             try
             {
                 //Load OSM
@@ -130,7 +129,7 @@ namespace Obmelor.Map
             }
             catch
             {
-                ;
+                throw;
             }
         }
 

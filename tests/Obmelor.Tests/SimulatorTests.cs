@@ -5,6 +5,7 @@ using System.Threading;
 using obu_lcm;
 using Obmelor.Map;
 using Obmelor.Message;
+using Obmelor.Sim;
 using UnityEngine;
 using Xunit;
 
@@ -82,6 +83,9 @@ namespace Obmelor.Tests
         {
             File.Delete(MapMatcher.TextMapFile);
             UnityHost host = new UnityHost(44, true);
+            SimControl control = new SimControl(44);
+            control.Init(OperatingType.LCM);
+            control.Init();
             host.Run("Unity:10");
             Assert.Equal((GearType.P, 30000.0, 0f), (host.drive.gearType, host.drive.Brake, host.car.transform.position.z));
             mt_info_report route = new mt_info_report { num_of_points = 50, points = new nav_points[50] };
@@ -94,6 +98,8 @@ namespace Obmelor.Tests
             host.Run("Unity:40");
             Assert.Equal(GearType.D, host.drive.gearType);
             Assert.True(host.car.transform.position.z > 0);
+            Assert.True(TestRoute.WaitFor(() => control.mapMatcher.GetLength() == 50));
+            control.Close();
             host.Quit();
             lcm.Close();
         }

@@ -55,7 +55,6 @@ namespace Obmelor.Sim
                     break;
                 case OperatingType.Unity:
                     // Both non-Hand modes replace the matcher with one that reads a stored map.
-                    // The planning receiver still refers to the old matcher.
                     mapMatcher = new MapMatcher();
                     mapMatcher.ReadMap();
                     postureControl = new PostureControl();
@@ -70,6 +69,8 @@ namespace Obmelor.Sim
                     motionControl = new MotionControl();
                     break;
             }
+            // The planning receiver takes the new matcher too, so received maps reach control.
+            planningTransfer.mapMatcher = mapMatcher;
         }
 
         public void CalcMotion(double curSpeed)

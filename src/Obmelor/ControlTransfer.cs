@@ -27,6 +27,10 @@ namespace Obmelor
         //关闭
         public void Close()
         {
+            if (RUtimer != null)
+            {
+                RUtimer.Stop();
+            }
             lcm.Close();
         }
 

@@ -28,6 +28,9 @@ namespace Obmelor.Message
 
 				public void Close ()
 				{
+						if (RUtimer != null) {
+								RUtimer.Stop ();
+						}
 						lcm.Close ();
 				}
 

@@ -51,6 +51,7 @@ namespace Obmelor.Sensor
 
         public void Close()
         {
+            this.StopPublish();
             this.lcm.Close();
         }
 
@@ -83,8 +84,10 @@ namespace Obmelor.Sensor
 
         private void StopPublish()
         {
-            // Throws if publishing was never started.
-            RUtimer.Stop();
+            if (RUtimer != null)
+            {
+                RUtimer.Stop();
+            }
         }
 
         private void OnTimedUEvent(object sender, global::System.Timers.ElapsedEventArgs e)

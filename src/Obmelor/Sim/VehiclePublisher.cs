@@ -57,10 +57,11 @@ namespace Obmelor.Sim
         }
 
         /// <summary>
-        /// Closes the bus without stopping the timer.
+        /// Stops the timer, then closes the bus.
         /// </summary>
         public void Close()
         {
+            this.StopPublish();
             if (this.lcm != null)
             {
                 this.lcm.Close();

@@ -171,22 +171,21 @@ namespace Obmelor.Map
                         FrequencyReductionCount += 1;
                         // The speed limit is refreshed only every tenth call; in P and N it keeps
                         // its last value.
-                        if (FrequencyReductionCount >= 10)
+                        if (FrequencyReductionCount >= FrequencyReductionStep)
                         {
-                            FrequencyReductionCount %= 10;
+                            FrequencyReductionCount %= FrequencyReductionStep;
                             CalcSpeedLimit(WheelAngle);
                         }
                         break;
                     case GearType.D:
                         FrequencyReductionCount += 1;
-                        if (FrequencyReductionCount >= 10)
+                        if (FrequencyReductionCount >= FrequencyReductionStep)
                         {
                             // In drive the aim points must be refreshed before the curvature angle
                             // between them is taken.
                             FreshAim();
-                            FrequencyReductionCount %= 10;
-                            double temp = CalcWheelAngle(t1Location, t2Location);
-                            CalcSpeedLimit(temp);
+                            FrequencyReductionCount %= FrequencyReductionStep;
+                            CalcSpeedLimit(CalcWheelAngle(t1Location, t2Location));
                         }
                         break;
                 }//end_switch

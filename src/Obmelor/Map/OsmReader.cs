@@ -37,10 +37,6 @@ namespace Obmelor.Map
                 //Get Root
                 XElement root = document.Root;
 
-                XElement nodeElement = root.Element("node");
-                XElement wayElement = root.Element("way");
-                XElement relationElement = root.Element("relation");
-
                 //Loop For All Nodes and Ways 
                 var elementlist = root.Elements();
                 foreach (XElement element in elementlist)

@@ -75,8 +75,7 @@ namespace Obmelor.Map
             RecordingPath list = new RecordingPath();
             for (int i = 0; i < base.Count; i++)
             {
-                bool result = i == 0;
-                if (result)
+                if (i == 0)
                 {
                     pt.X = base[i].X;
                     pt.Y = base[i].Y;
@@ -86,8 +85,7 @@ namespace Obmelor.Map
                 {
                     // Distance is measured from the last kept point, not the previous sample, so
                     // slow drift still gets sampled.
-                    bool flag = MathTool.CalcDistance(pt.X, pt.Y, base[i].X, base[i].Y) > d;
-                    if (flag)
+                    if (MathTool.CalcDistance(pt.X, pt.Y, base[i].X, base[i].Y) > d)
                     {
                         pt.X = base[i].X;
                         pt.Y = base[i].Y;

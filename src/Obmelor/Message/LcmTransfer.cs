@@ -117,9 +117,7 @@ namespace Obmelor.Message
 						}
 						int low = offset % 100;
 						int high = offset / 100;
-						string lcmUrl = string.Format ("udpm://239.255.{2}.{1}:{0}?ttl=3", offset, low, high);
-
-						return lcmUrl;
+						return string.Format ("udpm://239.255.{2}.{1}:{0}?ttl=3", offset, low, high);
 				}  
 				
 		}

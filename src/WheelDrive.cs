@@ -166,7 +166,7 @@ public class WheelDrive : MonoBehaviour
             transform.rotation = Quaternion.Euler(new Vector3(0, -30.918f, 0));
         }
 
-        double speed = U3dUtility.GetSpeed(rigidbody as Rigidbody);
+        double speed = U3dUtility.GetSpeed(rigidbody);
 
         // Speed is the raw value times 3.6, so 10 gives 36. It is only for display; the published
         // speed stays raw.
@@ -322,19 +322,19 @@ public class WheelDrive : MonoBehaviour
                             break;
                     }
 
-                    // For example, steer_angle 600 gives 40, which is clamped to 30. The ±30 range
-                    // matches the Steer slider.
+                    // For example, steer_angle 600 gives 40, which is clamped to maxAngle, 30. The
+                    // ±30 range matches the Steer slider.
                     Steer = simVehicle.data.steer_angle / 15;
 
-                    Steer = Steer > 30 ? 30 : Steer;
-                    Steer = Steer < -30 ? -30 : Steer;
+                    Steer = Steer > maxAngle ? maxAngle : Steer;
+                    Steer = Steer < -maxAngle ? -maxAngle : Steer;
 
                     // For example, accel_value 10 gives 80 torque.
                     Accel = simVehicle.data.accel_value * 8;
 
                     // Only negative values brake, and the factor works out to 200. So -5 gives
                     // 1000.
-                    Brake = simVehicle.data.brake_value < 0 ? Math.Abs(simVehicle.data.brake_value) * 30000 / 15 * 0.1 : 0;
+                    Brake = simVehicle.data.brake_value < 0 ? Math.Abs(simVehicle.data.brake_value) * brakeTorque / 15 * 0.1 : 0;
 
                     Debug.Log($"{simVehicle.ins.data.lat},{simVehicle.ins.data.lon},{simVehicle.ins.data.heading},{Speed}");
                     break;
@@ -367,7 +367,7 @@ public class WheelDrive : MonoBehaviour
             case GearType.P:
                 // P replaces any brake input with full brake. The new value is also published as
                 // brake_value on the next frame.
-                Brake = 30000;
+                Brake = brakeTorque;
                 break;
             case GearType.N:
                 break;

@@ -3,7 +3,7 @@ using Obmelor.System;
 
 /// <summary>
 /// Reads speed and heading off the scene for WheelDrive. Headings are degrees from the scene's +z
-/// toward +x, as MathTool.CallAngel measures them with scene z as map Y.
+/// toward +x, as MathTool.CalcAngle measures them with scene z as map Y.
 /// </summary>
 public class U3dUtility
 {

@@ -152,7 +152,7 @@ namespace Obmelor.Map
                 t2Location.Yaw = mapMatcher.GetPath().point[idt2].p_h;
                 // t1's heading is replaced by the bearing from the aim point to t2, so the curve
                 // estimate follows the road ahead and not t1's own stored heading.
-                t1Location.Yaw = MathTool.CallAngel(aimLocation, t2Location);
+                t1Location.Yaw = MathTool.CalcAngle(aimLocation, t2Location);
             }//end_if
         }
         /// <summary>
@@ -208,7 +208,7 @@ namespace Obmelor.Map
             // The sign flips the result; it starts at -1 and only reverse sets +1, so reverse
             // steers the opposite way to every other gear.
             double direction = -1;
-            absAngle = MathTool.CallAngel(vehi, tar);
+            absAngle = MathTool.CalcAngle(vehi, tar);
             switch (currentGear)
             {
                 case GearType.R:
@@ -217,7 +217,7 @@ namespace Obmelor.Map
                 case GearType.D:
                     break;
             }//end_switch
-            double val = MathTool.DeltaAngel(absAngle, vehi.Yaw);
+            double val = MathTool.DeltaAngle(absAngle, vehi.Yaw);
             // When the target cannot be aimed at, the angle is forced to 0 instead of being
             // clamped.
             if (mapMatcher.Aimable)

@@ -21,19 +21,19 @@ namespace Obmelor.System
             return MathTool.CalcDistance(dx, dy);
         }
 
-        public static double CallAngel(double xFrom, double yFrom, double xTo, double yTo)
+        public static double CalcAngle(double xFrom, double yFrom, double xTo, double yTo)
         {
             // Atan2 takes dx first, so 0 is +Y and angles grow toward +X. From (0,0) to (1,1) the
             // bearing is 45.
             return Math.Atan2(xTo - xFrom, yTo - yFrom) * 180 / Math.PI;
         }
 
-        public static double CallAngel(iPoint from, iPoint to)
+        public static double CalcAngle(iPoint from, iPoint to)
         {
-            return CallAngel(from.X, from.Y, to.X, to.Y);
+            return CalcAngle(from.X, from.Y, to.X, to.Y);
         }
 
-        public static double DeltaAngel(double angleFrom, double angleTo)
+        public static double DeltaAngle(double angleFrom, double angleTo)
         {
             // The result is angleTo minus angleFrom, wrapped into -180..180.
             return AngleFormat(angleTo - angleFrom);
